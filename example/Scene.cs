@@ -320,12 +320,12 @@ public class Scene
 
 		// The rocket's buy (with its price), use and locked buttons.
 		Transform buyUse = Child("BuyUse", ui).transform;
-		shop.btnBuyUse = new[] { "Buy", "Use", "Locked" }.Select(name => {
+		shop.btnBuyUse = new[] { "BuyRocket", "UseRocket", "Locked" }.Select(name => {
 			GameObject button = Child(name, buyUse);
 			button.AddComponent<Image>();
 			button.AddComponent<Button>();
 			GameObject label = Child("Label", button.transform);
-			label.AddComponent<Text>().text = name.ToUpperInvariant();
+			label.AddComponent<Text>().text = name.Replace("Rocket", "").ToUpperInvariant();
 			label.AddComponent<Outline>();
 			label.AddComponent<Outline>();
 			return button;
