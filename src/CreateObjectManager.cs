@@ -311,7 +311,7 @@ public class CreateObjectManager : MonoBehaviour {
 						obj2.transform.localPosition = targetPosi;
 						obj2.transform.parent = objectsGrp [0];
 					} else if (targetPosi.x > 3.77f) {
-						targetPosi = new Vector3 (Random.Range (3.77f, 10.8f), distance, 0);
+						targetPosi = new Vector3 (Random.Range (-10.8f, 3.77f), distance, 0);
 						obj2.transform.localPosition = targetPosi;
 						obj2.transform.parent = objectsGrp [0];
 					} else {
@@ -336,7 +336,7 @@ public class CreateObjectManager : MonoBehaviour {
 						obj3.transform.parent = objectsGrp [0];
 					} else if (targetPosi.x > 3.77f) {
 						
-						targetPosi = new Vector3 (Random.Range (3.77f, 10.8f), distance, 0);
+						targetPosi = new Vector3 (Random.Range (-10.8f, 3.77f), distance, 0);
 						obj3.transform.localPosition = targetPosi;
 						obj3.transform.parent = objectsGrp [0];
 					} else {
@@ -367,7 +367,7 @@ public class CreateObjectManager : MonoBehaviour {
 						obj3.transform.parent = objectsGrp [0];
 					} else if (targetPosi.x > 3.77f) {
 						
-						targetPosi = new Vector3 (Random.Range (3.77f, 10.8f), distance, 0);
+						targetPosi = new Vector3 (Random.Range (-10.8f, 3.77f), distance, 0);
 						obj3.transform.localPosition = targetPosi;
 						obj3.transform.parent = objectsGrp [0];
 					} else {
