@@ -218,9 +218,9 @@ public class RocketManager : MonoBehaviour {
 			// Rocket 0 defaults to in use, so a save without this key starts with rocket 0
 			// selected.
 			if(i ==0)
-				item.buy = PlayerPrefs.GetInt("rocketBuy"+i,2);
+				item.buy = PlayerPrefs.GetInt("rocketBuy"+i,ROCKET_USE);
 			else
-				item.buy = PlayerPrefs.GetInt("rocketBuy"+i,0);
+				item.buy = PlayerPrefs.GetInt("rocketBuy"+i,ROCKET_NOT_BUY);
 			arRocket.Add(item);
 		}
 
@@ -286,7 +286,7 @@ public class RocketManager : MonoBehaviour {
 
 	int getSpriteIdx(int lv)
 	{
-		if(kind >= 7)
+		if(kind >= m_iRocketMax)
 			return lv;
 		
 		// Sprite arrays hold lvMax entries per rocket, so they need 7 * 10 = 70 entries. Rocket 3
@@ -427,10 +427,10 @@ public class RocketManager : MonoBehaviour {
 		sprHull.sprite = spHull[getSpriteIdx (lv)];
 		sliderHull.value = lv+1;
 		
-		CheckMax (lv, 0);
+		CheckMax (lv, SELECT_HULL);
 
 		GameManager.instance.ChangeResistPer (CalcUpgradeVal(BASE_HULL, lv));
-		textBuyCost [0].text 	= GameManager.instance.GetNumber (CalcUpgradeGold (BASE_HULL_COST, lv));
+		textBuyCost [SELECT_HULL].text 	= GameManager.instance.GetNumber (CalcUpgradeGold (BASE_HULL_COST, lv));
 				
 	}
 
@@ -445,10 +445,10 @@ public class RocketManager : MonoBehaviour {
 		
 		sliderArmor.value = lv+1;
 		
-		CheckMax (lv, 1);
+		CheckMax (lv, SELECT_ARMOR);
 
 		GameManager.instance.ChangeArmor (CalcUpgradeVal(BASE_ARMOR, lv));
-		textBuyCost [1].text 	= GameManager.instance.GetNumber (CalcUpgradeGold (BASE_ARMOR_COST, lv));
+		textBuyCost [SELECT_ARMOR].text 	= GameManager.instance.GetNumber (CalcUpgradeGold (BASE_ARMOR_COST, lv));
 		
 	}
 
@@ -463,10 +463,10 @@ public class RocketManager : MonoBehaviour {
 		
 		sliderEngine.value = lv + 1;
 		
-		CheckMax (lv, 3);
+		CheckMax (lv, SELECT_ENGINE);
 
 		GameManager.instance.ChangeEngine (CalcUpgradeVal(BASE_ENGINE, lv));
-		textBuyCost [3].text 	= GameManager.instance.GetNumber (CalcUpgradeGold (BASE_ENGINE_COST, lv));
+		textBuyCost [SELECT_ENGINE].text 	= GameManager.instance.GetNumber (CalcUpgradeGold (BASE_ENGINE_COST, lv));
 		
 	}
 
@@ -482,10 +482,10 @@ public class RocketManager : MonoBehaviour {
 		
 		sliderWings.value = lv + 1;
 		
-		CheckMax (lv, 2);
+		CheckMax (lv, SELECT_WINGS);
 
 		GameManager.instance.ChangeWings (CalcUpgradeVal(BASE_WINGS, lv));
-		textBuyCost [2].text 	= GameManager.instance.GetNumber (CalcUpgradeGold(BASE_WINGS_COST, lv));
+		textBuyCost [SELECT_WINGS].text 	= GameManager.instance.GetNumber (CalcUpgradeGold(BASE_WINGS_COST, lv));
 		
 	}
 	
@@ -501,9 +501,9 @@ public class RocketManager : MonoBehaviour {
 				
 		GameManager.instance.ChangeMaxOil (val);
 		
-		textBuyCost [4].text 	= GameManager.instance.GetNumber (CalcUpgradeGold (BASE_OLITANK_COST, lv));
+		textBuyCost [SELECT_OLITANK].text 	= GameManager.instance.GetNumber (CalcUpgradeGold (BASE_OLITANK_COST, lv));
 
-		CheckMax (lv, 4);	
+		CheckMax (lv, SELECT_OLITANK);	
 	}
 	
 	public void ChangeEarnings(int lv)
@@ -514,10 +514,10 @@ public class RocketManager : MonoBehaviour {
 
 		textUpgradeEarnings.text = "LV." + (arRocket [kind].lvEarnings + 1);
 
-		CheckMax (lv, 5);
+		CheckMax (lv, SELECT_EARNINGS);
 		
 		GameManager.instance.ChangeEarnings (CalcUpgradeVal(BASE_EARNINGS, lv));
-		textBuyCost [5].text 	= GameManager.instance.GetNumber (CalcUpgradeGold (BASE_EARNINGS_COST, lv));
+		textBuyCost [SELECT_EARNINGS].text 	= GameManager.instance.GetNumber (CalcUpgradeGold (BASE_EARNINGS_COST, lv));
 				
 	}
 	
@@ -533,9 +533,9 @@ public class RocketManager : MonoBehaviour {
 
 		GameManager.instance.ChangeBooster (val);
 		
-		textBuyCost [6].text 	= GameManager.instance.GetNumber(CalcUpgradeGold(BASE_BOOSTERS_COST, lv));
+		textBuyCost [SELECT_BOOSTERS].text 	= GameManager.instance.GetNumber(CalcUpgradeGold(BASE_BOOSTERS_COST, lv));
 				
-		CheckMax (lv, 6);		
+		CheckMax (lv, SELECT_BOOSTERS);		
 	}
 
 	double CalcUpgradeVal(int valKind, int lv)
@@ -719,7 +719,7 @@ public class RocketManager : MonoBehaviour {
 	bool CheckBuyRocket()
 	{
 		bool isBuy = true;
-		if (arRocket [kind].buy == 0) {
+		if (arRocket [kind].buy == ROCKET_NOT_BUY) {
 			isBuy = false;
 			GameManager.instance.SetTextBox(TextManager.instance.GetSystemText (BASE_ARMOR_ADD));
 		}
@@ -989,7 +989,7 @@ public class RocketManager : MonoBehaviour {
 		sliderItem1.value = m_iItem1Lv;
 		SetItemBuyText(SELECT_ITEM1-SELECT_ITEM1);
 		// Item levels run from 0 to lvMax, so lv - 1 is passed to make level 10 count as max.
-		CheckMax (lv - 1, 7);	
+		CheckMax (lv - 1, SELECT_ITEM1);	
 	}
 
 	public int GetItem1Lv()
@@ -1002,7 +1002,7 @@ public class RocketManager : MonoBehaviour {
 		m_iRadarLv = lv;
 		sliderRadar.value = m_iRadarLv;
 		SetItemBuyText(SELECT_ITEM2-SELECT_ITEM1);
-		CheckMax (lv - 1, 8);
+		CheckMax (lv - 1, SELECT_ITEM2);
 	}
 
 	public int GetLaserCnt()
@@ -1021,7 +1021,7 @@ public class RocketManager : MonoBehaviour {
 		m_iItem3Lv = lv;
 		sliderItem3.value = m_iItem3Lv;
 		SetItemBuyText(SELECT_ITEM3-SELECT_ITEM1);
-		CheckMax (lv - 1, 9);
+		CheckMax (lv - 1, SELECT_ITEM3);
 	}
 
 	public int GetItem3Lv()
