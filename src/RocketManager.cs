@@ -721,7 +721,7 @@ public class RocketManager : MonoBehaviour {
 		bool isBuy = true;
 		if (arRocket [kind].buy == ROCKET_NOT_BUY) {
 			isBuy = false;
-			GameManager.instance.SetTextBox(TextManager.instance.GetSystemText (BASE_ARMOR_ADD));
+			GameManager.instance.SetTextBox(TextManager.instance.GetSystemText (21));
 		}
 		return isBuy;
 	}
@@ -739,10 +739,10 @@ public class RocketManager : MonoBehaviour {
 				// Repeated taps on a locked rocket alternate between two messages.
 				if(m_iKind_MsgBuy==0)
 				{
-					GameManager.instance.SetTextBox(TextManager.instance.GetSystemText (BASE_ARMOR_COST));
+					GameManager.instance.SetTextBox(TextManager.instance.GetSystemText (22));
 					m_iKind_MsgBuy = 1;
 				}else{
-					GameManager.instance.SetTextBox(TextManager.instance.GetSystemText (BASE_ARMOR_COST_ADD));
+					GameManager.instance.SetTextBox(TextManager.instance.GetSystemText (23));
 					m_iKind_MsgBuy=0;
 				}
 				return;
