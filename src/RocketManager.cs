@@ -206,8 +206,7 @@ public class RocketManager : MonoBehaviour {
 		GameManager.instance.SetTutorialComplete (PlayerPrefs.GetInt ("tutorial"));
 
 		for (int i = 0; i < m_iRocketMax; i++) {
-			Rocket item;
-			item = new Rocket();
+			Rocket item = new Rocket();
 			item.lvHull = PlayerPrefs.GetInt("lvHull"+i,0);
 			item.lvArmor = PlayerPrefs.GetInt("lvArmor"+i,0);
 			item.lvEngine = PlayerPrefs.GetInt("lvEngine"+i,0);
@@ -295,22 +294,20 @@ public class RocketManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// lv is zero-based, so the top is lv 9. The second argument picks the UI slot (0 hull, 1
-	/// armor, 2 wings, 3 engine, 4 oil tank, 5 earnings, 6 boosters, 7-9 items) and shadows the
-	/// field kind.
+	/// lv is zero-based, so the top is lv 9. slot is the UI slot, one of the SELECT_ values.
 	/// </summary>
-	void CheckMax(int lv, int kind)
+	void CheckMax(int lv, int slot)
 	{
 		if(lv+1 == lvMax)
 		{
-			lvUI[kind].SetActive(false);
-			buyBtn[kind].SetActive(false);
-			textMax[kind].SetActive(true);
+			lvUI[slot].SetActive(false);
+			buyBtn[slot].SetActive(false);
+			textMax[slot].SetActive(true);
 		}else
 		{
-			lvUI[kind].SetActive(true);
-			buyBtn[kind].SetActive(true);
-			textMax[kind].SetActive(false);
+			lvUI[slot].SetActive(true);
+			buyBtn[slot].SetActive(true);
+			textMax[slot].SetActive(false);
 		}
 		
 	}
@@ -423,8 +420,7 @@ public class RocketManager : MonoBehaviour {
 		item.lvHull = lv;
 		arRocket[kind] = item;
 
-		SpriteRenderer sprHull = rocketSprite[kind].sprHull;
-		sprHull.sprite = spHull[getSpriteIdx (lv)];
+		rocketSprite [kind].sprHull.sprite = spHull[getSpriteIdx (lv)];
 		sliderHull.value = lv+1;
 		
 		CheckMax (lv, SELECT_HULL);
@@ -440,8 +436,7 @@ public class RocketManager : MonoBehaviour {
 		item.lvArmor = lv;
 		arRocket[kind] = item;
 
-		SpriteRenderer sprArmor = rocketSprite[kind].sprArmor;
-		sprArmor.sprite = spArmor[getSpriteIdx (lv)];
+		rocketSprite [kind].sprArmor.sprite = spArmor[getSpriteIdx (lv)];
 		
 		sliderArmor.value = lv+1;
 		
@@ -458,8 +453,7 @@ public class RocketManager : MonoBehaviour {
 		item.lvEngine = lv;
 		arRocket [kind] = item;
 
-		SpriteRenderer sprEngine = rocketSprite [kind].sprEngine;
-		sprEngine.sprite = spEngine[getSpriteIdx (lv)];
+		rocketSprite [kind].sprEngine.sprite = spEngine[getSpriteIdx (lv)];
 		
 		sliderEngine.value = lv + 1;
 		
