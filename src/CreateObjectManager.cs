@@ -41,7 +41,7 @@ public class CreateObjectManager : MonoBehaviour {
 	private float gabMax = 24f;//최대치
 	private float[] objPosY;
 	private GameObject[] objs;
-	private GoldManager[] goldManamger;
+	private GoldManager[] goldManager;
 	private float gab;
 	private float rocY;
 	private bool isSetting;
@@ -97,8 +97,8 @@ public class CreateObjectManager : MonoBehaviour {
 					if (objs [i].tag.Equals ("Gold") && (gab >= 0 && gab <= RocketManager.instance.GetMagnetGab () + 0.7f) || (gab <= 0 && gab >= -RocketManager.instance.GetMagnetGab ())) {
 						
 						// Skipped when the magnet is already on, so SetItem3 runs once per gold.
-						if (goldManamger[i] != null && !goldManamger[i].GetItem3ON ()) {
-							goldManamger [i].SetItem3 (GameManager.instance.rocket);
+						if (goldManager[i] != null && !goldManager[i].GetItem3ON ()) {
+							goldManager [i].SetItem3 (GameManager.instance.rocket);
 						}
 					}
 				}
@@ -393,12 +393,12 @@ public class CreateObjectManager : MonoBehaviour {
 			}
 
 		}
-		// Every child gets an index, even when skipped, so objs and goldManamger can hold null
+		// Every child gets an index, even when skipped, so objs and goldManager can hold null
 		// slots. Later loops skip those slots.
 		int count = objectsGrp [0].childCount;
 		objPosY = new float[count];
 		objs = new GameObject[count];
-		goldManamger = new GoldManager[count];
+		goldManager = new GoldManager[count];
 		// The loop runs backwards because moving child i out of objectsGrp[0] would shift every
 		// later index.
 		for (int i = count - 1; i >= 0; i--) {
@@ -408,9 +408,9 @@ public class CreateObjectManager : MonoBehaviour {
 			objPosY [i] = objectsGrp [0].GetChild (i).position.y;
 			objs [i] = objectsGrp [0].GetChild (i).gameObject;
 			if (objs [i].tag.Equals ("Gold")) {
-				goldManamger [i] = objs [i].GetComponent<GoldManager> ();
+				goldManager [i] = objs [i].GetComponent<GoldManager> ();
 			} else {
-				goldManamger [i] = null;
+				goldManager [i] = null;
 			}
 					
 			// Objects are sorted into groups by x at ±3.36. For example, x = -5 goes to group 1, x

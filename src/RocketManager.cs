@@ -165,7 +165,7 @@ public class RocketManager : MonoBehaviour {
 	double[] m_dGoldBuyGetBase = { 10000, 30000 };
 	double[] m_dGoldBuyGetAdd = { 11, 11 };
 
-	float[] m_iDiamonBuyCost = { 0.99f, 4.99f };
+	float[] m_fDiamonBuyCost = { 0.99f, 4.99f };
 	int[] m_iDiamonBuyGet = { 99, 700 };
 
 	int m_iRocketMax =7;
@@ -1071,7 +1071,7 @@ public class RocketManager : MonoBehaviour {
 	public void SetDimainText()
 	{
 		for (int i = 0; i < textDiamonBuy.Length; i++) {
-			textDiamonBuy[i].text = "$"+m_iDiamonBuyCost[i] + "";
+			textDiamonBuy[i].text = "$"+m_fDiamonBuyCost[i] + "";
 			textDiamonGet [i].text = m_iDiamonBuyGet [i] + "";
 		}
 	}
