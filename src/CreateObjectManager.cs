@@ -180,42 +180,42 @@ public class CreateObjectManager : MonoBehaviour {
 					return null;
 
 				case 1:
-					obj = Instantiate (objItemDiamon, transform) as GameObject;
+					obj = Instantiate (objItemDiamon, transform);
 					break;
 				case 2:
-					obj = Instantiate (objItemGold, transform) as GameObject;
+					obj = Instantiate (objItemGold, transform);
 					break;
 				case 3:
-					obj = Instantiate (objItemOli, transform) as GameObject;
+					obj = Instantiate (objItemOli, transform);
 					break;
 				case 4:
-					obj = Instantiate (obj_ring, transform) as GameObject;
+					obj = Instantiate (obj_ring, transform);
 					break;
 				case 5:
-					obj = Instantiate (obj_cloud_pref, transform) as GameObject;
+					obj = Instantiate (obj_cloud_pref, transform);
 					break;
 				case 6:
-					obj = Instantiate (objStone1, transform) as GameObject;
+					obj = Instantiate (objStone1, transform);
 					obj.transform.localScale *= 2f;
 					break;
 				case 7:
-					obj = Instantiate (objStone2, transform) as GameObject;
+					obj = Instantiate (objStone2, transform);
 					obj.transform.localScale *= 2.5f;
 					break;
 				case 8:
-					obj = Instantiate (objStone3, transform) as GameObject;
+					obj = Instantiate (objStone3, transform);
 					obj.transform.localScale *= 3f;
 					break;
 				case 9:
-					obj = Instantiate (objUFO1, transform) as GameObject;
+					obj = Instantiate (objUFO1, transform);
 					obj.transform.localScale *= 2f;
 					break;
 				case 10:
-					obj = Instantiate (objUFO2, transform) as GameObject;
+					obj = Instantiate (objUFO2, transform);
 					obj.transform.localScale *= 2.5f;
 					break;
 				case 11:
-					obj = Instantiate (objUFO3, transform) as GameObject;
+					obj = Instantiate (objUFO3, transform);
 					obj.transform.localScale *= 3f;
 					break;
 
@@ -237,7 +237,7 @@ public class CreateObjectManager : MonoBehaviour {
 					break;
 				distance += Random.Range (10f, 20f);
 
-				GameObject pObj = Instantiate (cloudPref, transform) as GameObject;
+				GameObject pObj = Instantiate (cloudPref, transform);
 				pObj.transform.localScale *= Random.Range (0.5f, 1.5f);
 
 				Vector3 targetPosi = new Vector3 (Random.Range (-10.8f, 10.8f), distance, 0);
@@ -252,7 +252,7 @@ public class CreateObjectManager : MonoBehaviour {
 				if (distance >= GameManager.instance.GetMaxDistance ())
 					break;
 				distance += Random.Range (8f, 15f);
-				GameObject pObj = Instantiate (shine, transform) as GameObject;
+				GameObject pObj = Instantiate (shine, transform);
 				Vector3 targetPosi = new Vector3 (Random.Range (-10.8f, 10.8f), distance, 0);
 				pObj.transform.localPosition = targetPosi;
 				pObj.transform.parent = objectsGrp [0];
@@ -265,7 +265,7 @@ public class CreateObjectManager : MonoBehaviour {
 				distance += Random.Range (30f, 50f);
 				// The int overload of Random.Range excludes 2, so only the first two entries of
 				// nebura are used.
-				GameObject pObj = Instantiate (nebura[Random.Range(0,2)], transform) as GameObject;
+				GameObject pObj = Instantiate (nebura[Random.Range(0,2)], transform);
 				Vector3 targetPosi = new Vector3 (Random.Range (-10.8f, 10.8f), distance, 0);
 				pObj.transform.localPosition = targetPosi;
 				pObj.transform.parent = objectsGrp [0];
