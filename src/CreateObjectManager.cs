@@ -440,14 +440,14 @@ public class CreateObjectManager : MonoBehaviour {
 		int goldIndex = -1;
 		int oliIndex = -1;
 		int diamonIndex = -1;
-		float f_x=10f+(level*2);
+		float range=10f+(level*2);
 		float gab = 0;
 		for (int i = 0; i <  objs.Length; i++) {
 			if (objs[i] == null)
 				continue;
 			if (objs [i].tag.Equals ("Gold") && !objs [i].transform.parent.name.Equals ("Garbage") && goldIndex < 0) {
 				gab = objPosY [i] - rocY;
-				if (gab >= 0 && f_x >= gab) {
+				if (gab >= 0 && range >= gab) {
 					goldIndex = i;
 				}
 			}
@@ -456,7 +456,7 @@ public class CreateObjectManager : MonoBehaviour {
 			if (level >= 5) {
 				if (objs [i].tag.Equals ("Oli") && !objs [i].transform.parent.name.Equals ("Garbage") && oliIndex < 0) {
 					gab = objPosY [i] - rocY;
-					if (gab >= 0 && f_x >= gab) {
+					if (gab >= 0 && range >= gab) {
 						oliIndex = i;
 					}
 				}
@@ -464,7 +464,7 @@ public class CreateObjectManager : MonoBehaviour {
 			if (level >= 10) {
 				if (objs [i].tag.Equals ("Diamon") && !objs [i].transform.parent.name.Equals ("Garbage") && diamonIndex < 0) {
 					gab = objPosY [i] - rocY;
-					if (gab >= 0 && f_x >= gab) {
+					if (gab >= 0 && range >= gab) {
 						diamonIndex = i;
 					}
 				}
